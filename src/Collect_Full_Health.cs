@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class Collect_Full_Health : MonoBehaviour {
+
+	/// <summary>
+	/// The pickup is destroyed on any trigger contact, even when the other object has no HitBox.
+	/// </summary>
+	void OnTriggerEnter(Collider other) {
+		HitBox r = other.gameObject.GetComponent<HitBox>();
+		if (r != null) {
+			r.MaxHealthReturn();
+		}
+		Destroy(this.gameObject);
+	}
+}
