@@ -363,9 +363,9 @@ public class BossMushroom : MonoBehaviour, IEnemy {
 			GooglePlayGames.PlayGamesPlatform.Instance.Events.IncrementEvent ("YOUR_EVENT_ID", 1); 
 		}
 		
-		// The float range is continuous, so spawnchance is almost never exactly 1 and the
-		// five-drop branch is practically never taken; the usual result is three drops.
-		spawnchance = Random.Range (1.0f, DropChance);
+		// The int range excludes DropChance, so with 5 the five-drop branch is taken one time in
+		// four; otherwise there are three drops.
+		spawnchance = Random.Range (1, (int)DropChance);
 		if(spawnchance == 1){ 
 			// Drops scatter up to 0.15 either side and up to 0.1 above the boss.
 			Instantiate (ItemDrop, transform.position + new Vector3(Random.Range (-0.15f, 0.15f),Random.Range (0f, 0.1f),0), transform.rotation);

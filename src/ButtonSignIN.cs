@@ -34,6 +34,16 @@ yield return null;
 }
 
 IEnumerator NoticeTextUpdater(string updated) {
+	noticeText.text = updated;
 	yield return null;
+}
+
+// Release handlers named by ListenForSignin.
+void PlusLogIn() {
+	Social.localUser.Authenticate((bool success) => { });
+}
+
+void PlusLogOut() {
+	GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
 }
 }

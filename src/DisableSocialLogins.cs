@@ -34,13 +34,13 @@ public class DisableSocialLogins : MonoBehaviour {
 		{
 			SButtons.SetActive(true);
 			// Button and Image are expected on this same object. Hiding them while signed in
-			// removes the login panel itself.
+			// removes the login panel itself, and its child renderers are hidden with it.
 			this.GetComponent<Button>().enabled = false;
 			this.GetComponent<Image>().enabled = false;
 
 			foreach(Renderer child in childrenlist)
 			{
-				if(!child.gameObject.activeInHierarchy)
+				if(child.gameObject.activeInHierarchy)
 				{
 					child.gameObject.SetActive(false);
 				}
@@ -51,9 +51,10 @@ public class DisableSocialLogins : MonoBehaviour {
 		}
 		else
 		{
+			// Signed out shows the panel's child renderers again.
 			foreach(Renderer child in childrenlist)
 			{
-				if(child.gameObject.activeInHierarchy)
+				if(!child.gameObject.activeInHierarchy)
 				{
 					child.gameObject.SetActive(true);
 				}

@@ -158,7 +158,7 @@ public class EnemyFlower : MonoBehaviour, IEnemy {
 			GooglePlayGames.PlayGamesPlatform.Instance.Events.IncrementEvent ("YOUR_PLAY_GAMES_EVENT_ID", 1);
 		}
 		
-		spawnchance = Random.Range (1, DropChance);
+		spawnchance = Random.Range (1, (int)DropChance);
 	   if (spawnchance == 1) {
 			//spawns items
 			Instantiate (ItemDrop, transform.position + new Vector3 (Random.Range (-0.01f, 0.01f), Random.Range (0.0f, 0.02f), 0), transform.rotation);

@@ -28,8 +28,28 @@ public class MenuController : MonoBehaviour {
 
 	public GameObject PauseButton;
 
+	/// <summary>
+	/// The game's start, on the main camera of every level: Play Games, the store, and the
+	/// first-run defaults of the keys that are loaded without an Exists check.
+	/// </summary>
 	void Awake(){
 
+		GooglePlayGames.PlayGamesPlatform.Activate ();
+
+		if (!Soomla.Store.SoomlaStore.Initialized)
+		{
+			Soomla.Store.SoomlaStore.Initialize (new SollazoStore ());
+		}
+
+		if (!ES2.Exists ("ntmcdata.amz?tag=ShowOnScreen"))
+		{
+			ES2.Save (true, "ntmcdata.amz?tag=ShowOnScreen");
+		}
+
+		if (!ES2.Exists ("ntmcdata.amz?tag=DE_W1_Total"))
+		{
+			ES2.Save (0, "ntmcdata.amz?tag=DE_W1_Total");
+		}
 	}
 
 

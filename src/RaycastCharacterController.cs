@@ -308,13 +308,12 @@ public class RaycastCharacterController : MonoBehaviour
             {
                 collider.direction = RC_Direction.LEFT;
             }
-
-            // This swap runs once per side collider, so with an odd number of side colliders the
-            // pair ends up swapped and with an even number it ends up unchanged.
-            RaycastCollider temp = highestSideColliders[0];
-            highestSideColliders[0] = highestSideColliders[1];
-            highestSideColliders[1] = temp;
         }
+
+        // Swapped once, after every side ray has turned, so slot 0 holds the right-facing ray again.
+        RaycastCollider temp = highestSideColliders[0];
+        highestSideColliders[0] = highestSideColliders[1];
+        highestSideColliders[1] = temp;
 
         // The hang offset is mirrored only when ledge hanging is enabled, so calling this with
         // ledge hanging off leaves hangOffset as it is.
@@ -793,18 +792,18 @@ public class RaycastCharacterController : MonoBehaviour
 
                     if (climbing.allowClimbing && startedClimbing)
                     {
-                        // Digital styles take only the sign of the input, and any non-positive
-                        // input counts as left. That is reachable only because x != 0 here, and
-                        // after the wall-jump override x can differ in sign from the raw input.
-                        velocity.x = (characterInput.x > 0 ? 1 : -1) * climbing.horizontalSpeed;
+                        // Digital styles take only the sign of x, and any non-positive x counts
+                        // as left. That is reachable only because x != 0 here. x, not the raw
+                        // input, so the wall-jump override keeps pushing away from the wall.
+                        velocity.x = (x > 0 ? 1 : -1) * climbing.horizontalSpeed;
                     }
                     else if (moveAtWalkSpeed)
                     {
-                        velocity.x = (characterInput.x > 0 ? 1 : -1) * movement.walkSpeed * (IsSwimming ? (1f - swimming.waterResistance.x) : 1f);
+                        velocity.x = (x > 0 ? 1 : -1) * movement.walkSpeed * (IsSwimming ? (1f - swimming.waterResistance.x) : 1f);
                     }
                     else
                     {
-                        velocity.x = (characterInput.x > 0 ? 1 : -1) * movement.runSpeed * (IsSwimming ? (1f - swimming.waterResistance.x) : 1f);
+                        velocity.x = (x > 0 ? 1 : -1) * movement.runSpeed * (IsSwimming ? (1f - swimming.waterResistance.x) : 1f);
                     }
 
                     break;
@@ -815,15 +814,15 @@ public class RaycastCharacterController : MonoBehaviour
 
                     if (climbing.allowClimbing && startedClimbing)
                     {
-                        velocity.x = (characterInput.x > 0 ? 1 : -1) * climbing.horizontalSpeed;
+                        velocity.x = (x > 0 ? 1 : -1) * climbing.horizontalSpeed;
                     }
                     else if (moveAtWalkSpeed)
                     {
-                        velocity.x = (characterInput.x > 0 ? 1 : -1) * movement.walkSpeed * (IsSwimming ? (1f - swimming.waterResistance.x) : 1f);
+                        velocity.x = (x > 0 ? 1 : -1) * movement.walkSpeed * (IsSwimming ? (1f - swimming.waterResistance.x) : 1f);
                     }
                     else
                     {
-                        velocity.x = (characterInput.x > 0 ? 1 : -1) * movement.runSpeed * (IsSwimming ? (1f - swimming.waterResistance.x) : 1f);
+                        velocity.x = (x > 0 ? 1 : -1) * movement.runSpeed * (IsSwimming ? (1f - swimming.waterResistance.x) : 1f);
                     }
 
                     break;
@@ -864,9 +863,8 @@ public class RaycastCharacterController : MonoBehaviour
 
 
 
-        // The && binds tighter than ||, so leftward motion past the skin size translates even when
-        // the parent overrides x. Only rightward motion honours overrideX.
-        if ((myParent == null || !myParent.overrideX) && velocity.x > movement.skinSize || velocity.x * -1 > movement.skinSize)
+        // Motion past the skin size in either direction translates, unless the parent overrides x.
+        if ((myParent == null || !myParent.overrideX) && (velocity.x > movement.skinSize || velocity.x * -1 > movement.skinSize))
         {
             myTransform.Translate(velocity.x * frameTime, 0, 0);
         }

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum LedgeHangingState
+{
+    TRANSITION,
+    HANG,
+    CLIMBING,
+    FINISHED
+}

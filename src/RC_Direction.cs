@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum RC_Direction
+{
+    UP,
+    DOWN,
+    LEFT,
+    RIGHT
+}
