@@ -64,10 +64,10 @@ public class HitBox : MonoBehaviour {
 			Destroy(other.gameObject);
 		}
 
-		// A stomp needs the player falling and above the middle of the enemy's collider; a side
-		// or upward touch is left to the enemy's own trigger, which hurts the player.
+		// A stomp needs the player falling with its feet above the middle of the enemy's collider;
+		// a side or upward touch is left to the enemy's own trigger, which hurts the player.
 		IEnemy enemy = other.GetComponent<IEnemy>();
-		if (enemy != null && controller.Velocity.y < 0 && transform.position.y > other.bounds.center.y) {
+		if (enemy != null && controller.Velocity.y < 0 && GetComponent<Collider>().bounds.min.y > other.bounds.center.y) {
 			enemy.KillFromAbove(this, other);
 		}
 	}
