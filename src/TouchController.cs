@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -6,88 +7,35 @@ using UnityEngine;
 /// </summary>
 public class TouchController : RaycastCharacterInput
 {
-    private bool leftHeld;
-    private bool rightHeld;
-    private bool upHeld;
-    private bool downHeld;
-    private bool jumpHeld;
+    private readonly HashSet<string> held = new HashSet<string>();
 
     // Presses since the last Update. Kept apart from the Down flags so a press that comes after
     // this frame's Update still shows for one whole frame, the next one.
-    private bool jumpPressed;
-    private bool shootPressed;
-    private bool dashPressed;
-    private bool shieldPressed;
+    private readonly HashSet<string> pressed = new HashSet<string>();
 
     public void Press(string button)
     {
-        switch (button)
-        {
-            case "Left":
-                leftHeld = true;
-                break;
-            case "Right":
-                rightHeld = true;
-                break;
-            case "Up":
-                upHeld = true;
-                break;
-            case "Down":
-                downHeld = true;
-                break;
-            case "Jump":
-                jumpHeld = true;
-                jumpPressed = true;
-                break;
-            case "Shoot":
-                shootPressed = true;
-                break;
-            case "Dash":
-                dashPressed = true;
-                break;
-            case "Shield":
-                shieldPressed = true;
-                break;
-        }
+        held.Add(button);
+        pressed.Add(button);
     }
 
     public void Release(string button)
     {
-        switch (button)
-        {
-            case "Left":
-                leftHeld = false;
-                break;
-            case "Right":
-                rightHeld = false;
-                break;
-            case "Up":
-                upHeld = false;
-                break;
-            case "Down":
-                downHeld = false;
-                break;
-            case "Jump":
-                jumpHeld = false;
-                break;
-        }
+        held.Remove(button);
     }
 
     void Update()
     {
-        x = (rightHeld ? 1 : 0) - (leftHeld ? 1 : 0);
-        y = (upHeld ? 1 : 0) - (downHeld ? 1 : 0);
+        x = (held.Contains("Right") ? 1 : 0) - (held.Contains("Left") ? 1 : 0);
+        y = (held.Contains("Up") ? 1 : 0) - (held.Contains("Down") ? 1 : 0);
 
-        jumpButtonHeld = jumpHeld;
-        jumpButtonDown = jumpPressed;
-        swimButtonDown = jumpPressed;
-        shootButtonDown = shootPressed;
-        dashButtonDown = dashPressed;
-        shieldButtonDown = shieldPressed;
+        jumpButtonHeld = held.Contains("Jump");
+        jumpButtonDown = pressed.Contains("Jump");
+        swimButtonDown = jumpButtonDown;
+        shootButtonDown = pressed.Contains("Shoot");
+        dashButtonDown = pressed.Contains("Dash");
+        shieldButtonDown = pressed.Contains("Shield");
 
-        jumpPressed = false;
-        shootPressed = false;
-        dashPressed = false;
-        shieldPressed = false;
+        pressed.Clear();
     }
 }
