@@ -105,8 +105,6 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string other) { return tag == other; }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public Component AddComponent(Type type)
@@ -263,7 +261,6 @@ namespace UnityEngine
             set { owner.name = value; }
         }
 
-        public bool CompareTag(string other) { return owner.tag == other; }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
@@ -370,12 +367,6 @@ namespace UnityEngine
             set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * Quaternion.Normalize(value); }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
         public Vector3 lossyScale
         {
             get { return parentTransform == null ? ownLocalScale : Vector3.Scale(parentTransform.lossyScale, ownLocalScale); }
@@ -433,9 +424,6 @@ namespace UnityEngine
                 newParent.children.Add(this);
             }
         }
-
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         /// <summary>
         /// A child by name, or a descendant by "Child/Grandchild" path.

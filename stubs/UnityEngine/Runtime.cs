@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's runtime services (UnityEngine): time, application, debug log, input,
+// Stand-in for the Unity engine's runtime services (UnityEngine): time, application, debug log (errors), input,
 // the social platform switch and the coroutine yield instructions. The host (EngineHost) drives them.
 using System;
 using System.Collections.Generic;
@@ -46,7 +46,6 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) { Console.WriteLine(message); }
         public static void LogError(object message) { Console.Error.WriteLine(message); }
         public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
@@ -64,7 +63,6 @@ namespace UnityEngine
         public static float GetAxis(string axisName) { float value; return axes.TryGetValue(axisName, out value) ? value : 0f; }
         public static bool GetButton(string buttonName) { return held.Contains(buttonName); }
         public static bool GetButtonDown(string buttonName) { return held.Contains(buttonName) && !heldLastFrame.Contains(buttonName); }
-        public static bool GetButtonUp(string buttonName) { return !held.Contains(buttonName) && heldLastFrame.Contains(buttonName); }
     }
 
     public static class Social
