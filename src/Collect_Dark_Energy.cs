@@ -40,9 +40,6 @@ public class Collect_Dark_Energy : MonoBehaviour {
 						if(ES2.Exists("ntmcdata.amz?tag=Collect_Dark_Energy1_1_1")) {
 							collected = ES2.Load<bool>("ntmcdata.amz?tag=Collect_Dark_Energy1_1_1");
 							if(collected == true){
-								// The object is destroyed after 5 seconds. Until then it stays
-								// visible and its collider stays enabled, because this path does
-								// not switch them off.
 								DarkEnergyDestroy();
 							}
 						}
@@ -719,10 +716,13 @@ public class Collect_Dark_Energy : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Both the restore path and the pickup path use the same 5 second delay.
+	/// Both the restore path and the pickup path use the same 5 second delay. The orb is hidden and
+	/// its collider switched off at once, so a restored orb cannot be taken again meanwhile.
 	/// </summary>
 	void DarkEnergyDestroy()
 	{
+		this.GetComponent<Collider>().enabled = false;
+		this.GetComponent<Renderer>().enabled = false;
 		Destroy(this.gameObject, 5);
 	}
 }

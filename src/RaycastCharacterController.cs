@@ -1005,8 +1005,6 @@ public class RaycastCharacterController : MonoBehaviour
             {
 
 
-                StopCoroutine("AirDashStart");
-
                 // The penetration depth is projected onto the hit normal's x. For example, ray
                 // length 0.5, hit at 0.3 and normal (-1,0) give -0.2, a push to the left. The
                 // largest magnitude across all rays wins.

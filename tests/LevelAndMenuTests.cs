@@ -402,14 +402,17 @@ public class LevelAndMenuTests : LevelTest
         Assert.Equal(20, Balance);
         Assert.Equal(events + 2, Count(OrbEvent));
 
+        // On the next load the player starts touching a collected orb and one not yet taken.
         Level(2);
-        orb1 = LevelScene.Orb(new Vector3(5f, 0.5f, 0f), 1, 1);
-        Collect_Dark_Energy orb3 = LevelScene.Orb(new Vector3(6f, 0.5f, 0f), 1, 3);
+        orb1 = LevelScene.Orb(new Vector3(0f, 0.5f, 0f), 1, 1);
+        Collect_Dark_Energy orb3 = LevelScene.Orb(new Vector3(0.2f, 0.5f, 0f), 1, 3);
         Frames(1);
-        Assert.True(orb1 != null);
+        Assert.True(orb1 != null && !orb1.GetComponent<Renderer>().enabled);
+        Assert.False(orb3.GetComponent<Renderer>().enabled);
         Seconds(5f);
-        Assert.True(orb1 == null);
-        Assert.True(orb3 != null && orb3.GetComponent<Renderer>().enabled);
-        Assert.Equal(20, Balance);
+        Assert.True(orb1 == null && orb3 == null);
+        Assert.Equal(3, ES2.Load<int>(Key + "DE_W1_Total"));
+        Assert.Equal(3, ES2.Load<int>(Key + "DE_W1L1_Total"));
+        Assert.Equal(30, Balance);
     }
 }

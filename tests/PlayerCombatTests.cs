@@ -55,16 +55,24 @@ public class PlayerCombatTests : LevelTest
         player.dashTimer = 0f;
         Frames(1);
         Touch.Press("Dash");
-        float top = 0f;
-        for (int i = 0; i < 10; i++)
-        {
-            Frames(1);
-            top = Mathf.Max(top, player.transform.position.y);
-        }
+        // The dash holds (3, 1) for about 0.4 s, 20 frames, on open ground.
+        Frames(20);
         Assert.Equal(5, Health.energy);
         Assert.Equal(5f, Health.energySlider.value);
-        Assert.True(player.transform.position.x > 0.2f);
-        Assert.True(top > 0.51f);
+        Assert.True(player.transform.position.x > 1f);
+        Assert.True(player.transform.position.y > 0.85f);
+
+        // Into a wall it stops at the wall, and the dash ends there.
+        Seconds(1f);
+        float x = player.transform.position.x;
+        LevelScene.Box("Wall", new Vector3(x + 1.1f, 1f, 0f), new Vector3(1f, 2f, 1f));
+        Health.energy = 10;
+        player.dashTimer = 0f;
+        Touch.Press("Dash");
+        Frames(20);
+        Assert.InRange(player.transform.position.x, x + 0.29f, x + 0.31f);
+        Assert.Equal(0.5f, player.transform.position.y, 3);
+        Assert.Equal(5, Health.energy);
     }
 
     [Fact]
