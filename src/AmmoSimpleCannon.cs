@@ -79,7 +79,7 @@ public class AmmoSimpleCannon : MonoBehaviour, IEnemy {
 			if (health != null) {
 				health.Damage (EnemyDmg);
 			
-				Quaternion orientation = new Quaternion(0,0,0,0);
+				Quaternion orientation = Quaternion.identity;
 					Instantiate(DeathType, transform.position, orientation);
 					Destroy(gameObject);
 			}

@@ -26,6 +26,10 @@ public class BackAndForthPlatform2 : Platform {
 		}
     }
 
+    void OnDisable () {
+		StopAllCoroutines ();
+    }
+
     /// <summary>
     /// Loops forever while enabled, alternating legs, and each leg must finish before the next one
     /// starts.

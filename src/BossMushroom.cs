@@ -45,9 +45,10 @@ public class BossMushroom : MonoBehaviour, IEnemy {
 		EndPoint2 = transform.Find ("P2");
 		EndPoint3 = transform.Find ("P3");
 		EndPoint4 = transform.Find ("P4");
-		// OnEnable runs before Start, so on the first enable this stops the fight loop that
-		// OnEnable just began.
+		// OnEnable runs before Start and has already begun the fight, so stopping first and starting
+		// again keeps a single fight loop running.
 		StopAllCoroutines ();
+		StartCoroutine (BossFightStart ());
 	}
 	void OnDisable(){
 		StopAllCoroutines ();

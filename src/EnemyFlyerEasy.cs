@@ -132,6 +132,11 @@ public class EnemyFlyerEasy : MonoBehaviour ,  IEnemy {
 	//function call for death
 	private IEnumerator DoDie()
 	{
+		// Colliders are switched off so no further hits register during the short wait before
+		// removal.
+		foreach (Collider cc in GetComponents<Collider>())
+			cc.enabled = false;
+		
 		//for playgames achievements
 		if (Social.Active.localUser.authenticated) {
 			GooglePlayGames.PlayGamesPlatform.Instance.Events.IncrementEvent ("YOUR_PLAY_GAMES_EVENT_ID", 1);

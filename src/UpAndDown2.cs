@@ -28,6 +28,11 @@ public class UpAndDown2 : Platform {
 		}
     }
 
+    void OnDisable ()
+    {
+		StopAllCoroutines ();
+    }
+
     /// <summary>
     /// Endless loop for as long as the component is enabled. The Right and Left targets alone
     /// decide where it travels.

@@ -291,11 +291,13 @@ public class EnemyTests : LevelTest
         BossMushroom boss = Boss(new Vector3(5f, 1f, 0f));
         AudioSource music = Camera.main.GetComponent<AudioSource>();
         Frames(1);
-        Seconds(0.6f);
-        Assert.NotSame(boss.bossmusic, music.clip);
-        Assert.False(boss.cantakedmg);
+        Seconds(0.7f);
+        // Issue 14, find 1: Start keeps the fight that the first OnEnable began.
+        Assert.Same(boss.bossmusic, music.clip);
+        Assert.True(boss.cantakedmg);
 
         boss.gameObject.SetActive(false);
+        music.clip = null;
         boss.gameObject.SetActive(true);
         Seconds(0.7f);
         Assert.Same(boss.bossmusic, music.clip);
