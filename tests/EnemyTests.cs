@@ -292,7 +292,7 @@ public class EnemyTests : LevelTest
         AudioSource music = Camera.main.GetComponent<AudioSource>();
         Frames(1);
         Seconds(0.7f);
-        // Issue 14, find 1: Start keeps the fight that the first OnEnable began.
+        // Issue 14, find 1: the fight runs from the first load; Start restarts it, not stops it.
         Assert.Same(boss.bossmusic, music.clip);
         Assert.True(boss.cantakedmg);
 
