@@ -598,9 +598,9 @@ public class Collect_Dark_Energy : MonoBehaviour {
 						totalWorld++;
 						ES2.Save(totalWorld,"ntmcdata.amz?tag=DE_W1_Total");
 						if(ES2.Exists("ntmcdata.amz?tag=DE_W1L6_Total")) {
-							counter5 = ES2.Load<int>("ntmcdata.amz?tag=DE_W1L6_Total"); 
-							counter5++;
-							ES2.Save(counter5,"ntmcdata.amz?tag=DE_W1L6_Total");
+							counter6 = ES2.Load<int>("ntmcdata.amz?tag=DE_W1L6_Total"); 
+							counter6++;
+							ES2.Save(counter6,"ntmcdata.amz?tag=DE_W1L6_Total");
 						}
 						else {
 							ES2.Save(1,"ntmcdata.amz?tag=DE_W1L6_Total");	
@@ -634,9 +634,9 @@ public class Collect_Dark_Energy : MonoBehaviour {
 						totalWorld++;
 						ES2.Save(totalWorld,"ntmcdata.amz?tag=DE_W1_Total");
 						if(ES2.Exists("ntmcdata.amz?tag=DE_W1L7_Total")) {
-							counter5 = ES2.Load<int>("ntmcdata.amz?tag=DE_W1L7_Total"); 
-							counter5++;
-							ES2.Save(counter5,"ntmcdata.amz?tag=DE_W1L7_Total");
+							counter7 = ES2.Load<int>("ntmcdata.amz?tag=DE_W1L7_Total"); 
+							counter7++;
+							ES2.Save(counter7,"ntmcdata.amz?tag=DE_W1L7_Total");
 						}
 						else {
 							ES2.Save(1,"ntmcdata.amz?tag=DE_W1L7_Total");	
@@ -670,9 +670,9 @@ public class Collect_Dark_Energy : MonoBehaviour {
 						totalWorld++;
 						ES2.Save(totalWorld,"ntmcdata.amz?tag=DE_W1_Total");
 						if(ES2.Exists("ntmcdata.amz?tag=DE_W1L8_Total")) {
-							counter5 = ES2.Load<int>("ntmcdata.amz?tag=DE_W1L8_Total"); 
-							counter5++;
-							ES2.Save(counter5,"ntmcdata.amz?tag=DE_W1L8_Total");
+							counter8 = ES2.Load<int>("ntmcdata.amz?tag=DE_W1L8_Total"); 
+							counter8++;
+							ES2.Save(counter8,"ntmcdata.amz?tag=DE_W1L8_Total");
 						}
 						else {
 							ES2.Save(1,"ntmcdata.amz?tag=DE_W1L8_Total");	
