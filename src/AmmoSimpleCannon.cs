@@ -8,7 +8,7 @@ using System.Collections;
 public class AmmoSimpleCannon : MonoBehaviour, IEnemy {
  	private RaycastCharacterController RCC;
 	private float shotx, shoty, ntz;
-	private GameObject ttt;
+	private GameObject player;
 	public GameObject DeathType;
 	public float speed = 8, realspeed = 0.1f;
 	public int EnemyHP = 2;

@@ -11,7 +11,7 @@ public class BasicShot : MonoBehaviour {
 	private float shotx, shoty;
 	public bool goingRight;
 	private float ntz;
-	private GameObject ttt;
+	private GameObject player;
 	public Vector3 VECRight;
 	public Vector3 VECLeft;
 	public float speed = 8, realspeed = 0.1f, decayTimer = 2;
@@ -23,16 +23,16 @@ public class BasicShot : MonoBehaviour {
 	void Awake() {
 		GetComponent<AudioSource>().Play ();
 
-		ttt = GameObject.Find ("Teddy_main");
+		player = GameObject.Find ("Teddy_main");
 		EndRight = GameObject.Find ("EndRight");
 		EndLeft = GameObject.Find ("EndLeft");
 
 		// When CurrentDirection is 0, goingRight keeps its serialized value.
-		if (ttt.GetComponent<RaycastCharacterController> ().CurrentDirection > 0) {
+		if (player.GetComponent<RaycastCharacterController> ().CurrentDirection > 0) {
 			goingRight = true;
 		}
 		
-		if (ttt.GetComponent<RaycastCharacterController> ().CurrentDirection < 0) {
+		if (player.GetComponent<RaycastCharacterController> ().CurrentDirection < 0) {
 			goingRight = false;
 		}
 
@@ -60,11 +60,11 @@ public class BasicShot : MonoBehaviour {
 		// Hiding the renderers and the collider stops further hits at once. The object itself is
 		// removed 3 s later.
 		if (decayTimer <= 0) {
-			foreach(Renderer rrrr in gameobjs)
+			foreach(Renderer childRenderer in gameobjs)
 			{
-				if (rrrr.gameObject.activeInHierarchy)
+				if (childRenderer.gameObject.activeInHierarchy)
 				{
-					rrrr.gameObject.SetActive(false);
+					childRenderer.gameObject.SetActive(false);
 				}
 			}
 			gameObject.GetComponent<Collider>().enabled = false;
@@ -77,11 +77,11 @@ public class BasicShot : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider other) {
 		if (other.tag == "Enemy") {
-			foreach(Renderer rrrr in gameobjs)
+			foreach(Renderer childRenderer in gameobjs)
 			{
-				if (rrrr.gameObject.activeInHierarchy)
+				if (childRenderer.gameObject.activeInHierarchy)
 				{
-					rrrr.gameObject.SetActive(false);
+					childRenderer.gameObject.SetActive(false);
 				}
 			}
 			gameObject.GetComponent<Collider>().enabled = false;

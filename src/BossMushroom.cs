@@ -32,13 +32,13 @@ public class BossMushroom : MonoBehaviour, IEnemy {
 	public Color DmgTakenColor;
 	public Color RegColor;
 
-	private SpriteRenderer BossMat;
+	private SpriteRenderer BossSprite;
 	public GameObject[] spawned;
 
 	void Start () {
 
 		anim = GetComponent<Animator>();
-		BossMat = transform.GetComponent<SpriteRenderer> ();
+		BossSprite = transform.GetComponent<SpriteRenderer> ();
 		// This throws at Start if no object is tagged Player.
 		hb = GameObject.FindWithTag ("Player").GetComponent<HitBox> ();
 		EndPoint1 = transform.Find ("P1");
@@ -416,11 +416,11 @@ public class BossMushroom : MonoBehaviour, IEnemy {
 		
 		// The flash fades to DmgTakenColor and back. rate = (1 / 0.25) * 4 = 16 per second, so
 		// each half takes about 1/16 s.
-		yield return StartCoroutine(ChangeCameraColor2());
-		yield return StartCoroutine(ChangeCameraColor1());
+		yield return StartCoroutine(FadeToDmgTakenColor());
+		yield return StartCoroutine(FadeToRegColor());
 	}
 	
-	private IEnumerator ChangeCameraColor1(){
+	private IEnumerator FadeToRegColor(){
 		
 		float i = 0.0f;
 		float rate = (1.0f / 0.25f) * 4f;
@@ -429,13 +429,13 @@ public class BossMushroom : MonoBehaviour, IEnemy {
 		while(i < 1.0f)
 		{
 			i += Time.deltaTime * rate;
-			BossMat.color = Color.Lerp(DmgTakenColor, RegColor, i);
+			BossSprite.color = Color.Lerp(DmgTakenColor, RegColor, i);
 			yield return 0;
 		}
 		
 	}
 
-	private IEnumerator ChangeCameraColor2(){
+	private IEnumerator FadeToDmgTakenColor(){
 		
 		float i = 0.0f;
 		float rate = (1.0f / 0.25f) * 4f;
@@ -443,7 +443,7 @@ public class BossMushroom : MonoBehaviour, IEnemy {
 		while(i < 1.0f)
 		{
 			i += Time.deltaTime * rate;
-			BossMat.color = Color.Lerp(RegColor, DmgTakenColor, i);
+			BossSprite.color = Color.Lerp(RegColor, DmgTakenColor, i);
 			yield return 0;
 		}
 		

@@ -40,32 +40,32 @@ public class CamSet : MonoBehaviour {
 			Camera.main.backgroundColor = Lvl1_2Color;
 
 			//disable paralox gameobject
-			GameObject temp = GameObject.Find("Paralox");
-			temp.SetActive(false);
+			GameObject paralox = GameObject.Find("Paralox");
+			paralox.SetActive(false);
 
 		}
 		else{
 
 			//set the paralox background and tint
-			GameObject temp0 = GameObject.Find("Paralox/Bg 1");
-			GameObject temp1 = GameObject.Find("Paralox/Bg 2");
+			GameObject background1 = GameObject.Find("Paralox/Bg 1");
+			GameObject background2 = GameObject.Find("Paralox/Bg 2");
 
-			temp0.GetComponent<SpriteRenderer>().sprite = backg1;
+			background1.GetComponent<SpriteRenderer>().sprite = backg1;
 
-			temp1.GetComponent<SpriteRenderer>().color=backg2tint;;
-			temp1.GetComponent<SpriteRenderer>().sprite = backg2;
+			background2.GetComponent<SpriteRenderer>().color=backg2tint;;
+			background2.GetComponent<SpriteRenderer>().sprite = backg2;
 
 			//offset just because i cant be bothered to adjust the order in layer between all of the levels...
 			if (Application.loadedLevel==7)
 			{
 				// Scenes 7 and 9 lift the second background layer by a fixed local Y instead of
 				// changing sort order.
-				temp1.transform.localPosition = new Vector3(temp1.transform.localPosition.x,0.3f, temp1.transform.localPosition.z);
+				background2.transform.localPosition = new Vector3(background2.transform.localPosition.x,0.3f, background2.transform.localPosition.z);
 			}
 
 			if (Application.loadedLevel==9)
 			{
-				temp1.transform.localPosition = new Vector3(temp1.transform.localPosition.x,0.15f, temp1.transform.localPosition.z);
+				background2.transform.localPosition = new Vector3(background2.transform.localPosition.x,0.15f, background2.transform.localPosition.z);
 			}
 
 
@@ -88,12 +88,12 @@ public class CamSet : MonoBehaviour {
 			
 			// Passing true also finds spawners on inactive children, so disabled spawners under
 			// the camera get switched on too.
-			var temp2 =(SpawnerCaveBat[]) Camera.main.GetComponentsInChildren<SpawnerCaveBat>(true);
+			var spawners =(SpawnerCaveBat[]) Camera.main.GetComponentsInChildren<SpawnerCaveBat>(true);
 			
-			foreach (SpawnerCaveBat temp3 in temp2)
+			foreach (SpawnerCaveBat spawner in spawners)
 			{
-				temp3.enabled=true;
-				temp3.SpawnRate=EnemySpawnerRate;
+				spawner.enabled=true;
+				spawner.SpawnRate=EnemySpawnerRate;
 				
 			}
 		}

@@ -10,12 +10,12 @@ public class CollectRespawner : MonoBehaviour {
 		if(other.tag == "Player")
 		{
 			
-			HitBox temp = other.gameObject.GetComponent<HitBox>();
+			HitBox health = other.gameObject.GetComponent<HitBox>();
 			
-			if (temp!=null)
+			if (health!=null)
 			{
 				
-				temp.MaxHealthReturn();
+				health.MaxHealthReturn();
 				
 
 				

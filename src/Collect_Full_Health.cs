@@ -6,9 +6,9 @@ public class Collect_Full_Health : MonoBehaviour {
 	/// The pickup is destroyed on any trigger contact, even when the other object has no HitBox.
 	/// </summary>
 	void OnTriggerEnter(Collider other) {
-		HitBox r = other.gameObject.GetComponent<HitBox>();
-		if (r != null) {
-			r.MaxHealthReturn();
+		HitBox health = other.gameObject.GetComponent<HitBox>();
+		if (health != null) {
+			health.MaxHealthReturn();
 		}
 		Destroy(this.gameObject);
 	}

@@ -20,7 +20,7 @@ public class EnemyMainEasy : RaycastCharacterController , IEnemy {
 	public Color EnrageColor;
 	public Color RegColor;
 	private Color currentColor;
-	private SpriteRenderer BettleMat;
+	private SpriteRenderer BeetleSprite;
 	
 	private float duration = 5.0f;
 	private float smoothness = 0.02f;
@@ -29,12 +29,12 @@ public class EnemyMainEasy : RaycastCharacterController , IEnemy {
 	private void Start()
 	{
 
-		BettleMat = transform.GetComponent<SpriteRenderer>();
+		BeetleSprite = transform.GetComponent<SpriteRenderer>();
 		
 		// The range excludes 5, so it gives 1 to 4. A roll of 2 or 3 makes half of these beetles
 		// enraged, with 2 HP, 2 damage and 150 score instead of the inspector values.
-		int mindhogchance = Random.Range(1,5);
-		if(mindhogchance == 3 || mindhogchance == 2){
+		int enrageChance = Random.Range(1,5);
+		if(enrageChance == 3 || enrageChance == 2){
 			Enraged = true;
 			EnemyHP = 2;	
 			dmgammount = 2;
@@ -77,12 +77,12 @@ public class EnemyMainEasy : RaycastCharacterController , IEnemy {
 	private IEnumerator ColorStarter( )
 	{
 		while(true){
-			yield return StartCoroutine( ChangeCameraColor1( ) );		
-			yield return StartCoroutine( ChangeCameraColor2( ) );
+			yield return StartCoroutine( FadeToRegColor( ) );		
+			yield return StartCoroutine( FadeToEnrageColor( ) );
 		}
 	}
 	
-	private IEnumerator ChangeCameraColor1()
+	private IEnumerator FadeToRegColor()
 	{
 		 float i = 0.0f;
 		 // A rate of 4 makes each fade a quarter second, so a full pulse takes half a second.
@@ -90,19 +90,19 @@ public class EnemyMainEasy : RaycastCharacterController , IEnemy {
 		 while (i < 1.0f)
 		 {
 			 i += Time.deltaTime * rate;
-			 BettleMat.color = Color.Lerp(EnrageColor, RegColor, i);
+			 BeetleSprite.color = Color.Lerp(EnrageColor, RegColor, i);
 			 yield return null;
 		 }
 	}
 	
-	private IEnumerator ChangeCameraColor2()
+	private IEnumerator FadeToEnrageColor()
 	{
 		 float i = 0.0f;
 		 float rate = 4.0f;
 		 while (i < 1.0f)
 		 {
 			 i += Time.deltaTime * rate;
-			 BettleMat.color = Color.Lerp(RegColor, EnrageColor, i);
+			 BeetleSprite.color = Color.Lerp(RegColor, EnrageColor, i);
 			 yield return null;
 		 }
 	}

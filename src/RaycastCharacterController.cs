@@ -114,7 +114,7 @@ public class RaycastCharacterController : MonoBehaviour
     public bool NoShot = false;
 
     public GameObject ShieldShots;
-    private ShieldShot ss;
+    private ShieldShot shieldShot;
 
     public bool controllerActive = true;
 
@@ -441,7 +441,7 @@ public class RaycastCharacterController : MonoBehaviour
         }
 
         SH = GetComponent<SimpleHealth>();
-        ss = ShieldShots.GetComponent<ShieldShot>();
+        shieldShot = ShieldShots.GetComponent<ShieldShot>();
     }
 
     public void RespawnVec3(Vector3 lastpoint)
@@ -490,7 +490,7 @@ public class RaycastCharacterController : MonoBehaviour
             }
 
             // No cooldown timer applies to the shield; it is blocked only while it is already on.
-            if (characterInput.shieldButtonDown && SH.energy > costShield && !ss.shieldisON && hasUnlockedBarrier)
+            if (characterInput.shieldButtonDown && SH.energy > costShield && !shieldShot.shieldisON && hasUnlockedBarrier)
             {
                 Shielder();
             }
@@ -1593,15 +1593,15 @@ public class RaycastCharacterController : MonoBehaviour
         {
             // While rising, gravity is skipped if any foot is inside a pass-through platform, so
             // the character isn't slowed while jumping up through it.
-            bool passthrpouh = false;
+            bool insidePassThrough = false;
             foreach (var feetCollider in feetColliders)
             {
                 if (feetCollider.IsColliding(1 << passThroughLayer))
                 {
-                    passthrpouh = true;
+                    insidePassThrough = true;
                 }
             }
-            if (passthrpouh == false)
+            if (insidePassThrough == false)
             {
                 ApplyGravity();
             }
@@ -2335,15 +2335,15 @@ public class RaycastCharacterController : MonoBehaviour
     /// </summary>
     public IEnumerator SmallExplosionStart(bool dir)
     {
-        float ClampCD = 0.0f;
+        float direction = 0.0f;
         if (dir == true)
         {
-            ClampCD = 1.0f;
+            direction = 1.0f;
         }
 
         if (dir == false)
         {
-            ClampCD = -1.0f;
+            direction = -1.0f;
         }
 
         float t = 0f;
@@ -2351,7 +2351,7 @@ public class RaycastCharacterController : MonoBehaviour
 
         while (t < 0.03f)
         {
-            this.Velocity = new Vector2(12.0f*ClampCD, 2.0f);
+            this.Velocity = new Vector2(12.0f*direction, 2.0f);
 			t += Time.deltaTime * rate;
             yield return null;
         }
