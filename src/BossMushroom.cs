@@ -157,14 +157,10 @@ public class BossMushroom : MonoBehaviour, IEnemy {
 		anim.SetBool("Spawn", true);
 
 		yield return new WaitForSeconds(0.6f);
-		GameObject Amm = MushroomJelly;
-		Vector3 pos = EndPoint1.transform.position;
-		Quaternion rot = transform.rotation;
-
 		// This sets the rotation on the prefab asset itself, so it persists on MushroomJelly, not
 		// just on this copy.
-		MushroomJelly.transform.rotation = rot;
-		Instantiate (Amm, pos, rot);
+		MushroomJelly.transform.rotation = transform.rotation;
+		Instantiate (MushroomJelly, EndPoint1.transform.position, transform.rotation);
 
 		yield return new WaitForSeconds(0.6f);
 		cantakedmg = false;
@@ -179,12 +175,8 @@ public class BossMushroom : MonoBehaviour, IEnemy {
 		anim.SetBool("Spawn", true);
 
 		yield return new WaitForSeconds(0.6f);
-		GameObject Amm1 = MushroomJelly;
-		Vector3 pos1 = EndPoint2.transform.position;
-		Quaternion rot1 = transform.rotation;
-
-		MushroomJelly.transform.rotation = rot1;
-		Instantiate (Amm1, pos1, rot1);
+		MushroomJelly.transform.rotation = transform.rotation;
+		Instantiate (MushroomJelly, EndPoint2.transform.position, transform.rotation);
 
 		yield return new WaitForSeconds(0.6f);
 		cantakedmg = false;
@@ -198,12 +190,8 @@ public class BossMushroom : MonoBehaviour, IEnemy {
 		anim.SetBool("Spawn", true);
 
 		yield return new WaitForSeconds(0.6f);
-		GameObject Amm2 = MushroomJelly;
-		Vector3 pos2 = EndPoint3.transform.position;
-		Quaternion rot2 = transform.rotation;
-
-		MushroomJelly.transform.rotation = rot2;
-		Instantiate (Amm2, pos2, rot2);
+		MushroomJelly.transform.rotation = transform.rotation;
+		Instantiate (MushroomJelly, EndPoint3.transform.position, transform.rotation);
 
 		yield return new WaitForSeconds(0.6f);
 		cantakedmg = false;
@@ -217,27 +205,15 @@ public class BossMushroom : MonoBehaviour, IEnemy {
 		anim.SetBool("Spawn", true);
 		
 		yield return new WaitForSeconds(0.6f);
-		GameObject Amm3 = MushroomJelly;
-		Vector3 pos3 = EndPoint4.transform.position;
-		Quaternion rot3 = transform.rotation;
-
-		MushroomJelly.transform.rotation = rot3;
+		MushroomJelly.transform.rotation = transform.rotation;
 		// Three minions are spawned at once at the same point P4.
-		Instantiate (Amm3, pos3, rot3);
+		Instantiate (MushroomJelly, EndPoint4.transform.position, transform.rotation);
 		
-		GameObject Amm4 = MushroomJelly;
-		Vector3 pos4 = EndPoint4.transform.position;
-		Quaternion rot4 = transform.rotation;
-
-		MushroomJelly.transform.rotation = rot4;
-		Instantiate (Amm4, pos4, rot4);
+		MushroomJelly.transform.rotation = transform.rotation;
+		Instantiate (MushroomJelly, EndPoint4.transform.position, transform.rotation);
 		
-		GameObject Amm5 = MushroomJelly;
-		Vector3 pos5 = EndPoint4.transform.position;
-		Quaternion rot5 = transform.rotation;
-
-		MushroomJelly.transform.rotation = rot5;
-		Instantiate (Amm5, pos5, rot5);
+		MushroomJelly.transform.rotation = transform.rotation;
+		Instantiate (MushroomJelly, EndPoint4.transform.position, transform.rotation);
 
 		yield return new WaitForSeconds(0.6f);
 		cantakedmg = false;
@@ -252,29 +228,17 @@ public class BossMushroom : MonoBehaviour, IEnemy {
 		anim.SetBool("Spawn", true);
 
 		yield return new WaitForSeconds(0.6f);
-		GameObject Amm6 = MushroomJelly;
-		Vector3 pos6 = EndPoint4.transform.position;
-		Quaternion rot6 = transform.rotation;
-
-		MushroomJelly.transform.rotation = rot6;
-		Instantiate (Amm6, pos6, rot6);
+		MushroomJelly.transform.rotation = transform.rotation;
+		Instantiate (MushroomJelly, EndPoint4.transform.position, transform.rotation);
 
 		// At 5 HP or less this last wave spawns three minions instead of one.
 		if (EnemyHP <= 5){
 			
-			GameObject Amm7 = MushroomJelly;
-			Vector3 pos7 = EndPoint4.transform.position;
-			Quaternion rot7 = transform.rotation;
-
-			MushroomJelly.transform.rotation = rot7;
-			Instantiate (Amm7, pos7, rot7);
+			MushroomJelly.transform.rotation = transform.rotation;
+			Instantiate (MushroomJelly, EndPoint4.transform.position, transform.rotation);
 			
-			GameObject Amm8 = MushroomJelly;
-			Vector3 pos8 = EndPoint4.transform.position;
-			Quaternion rot8 = transform.rotation;
-
-			MushroomJelly.transform.rotation = rot8;
-			Instantiate (Amm8, pos8, rot8);
+			MushroomJelly.transform.rotation = transform.rotation;
+			Instantiate (MushroomJelly, EndPoint4.transform.position, transform.rotation);
 
 		}
 		yield return new WaitForSeconds(0.6f);
@@ -355,8 +319,7 @@ public class BossMushroom : MonoBehaviour, IEnemy {
 		
 		// Disabling all colliders first stops further hits and player contact while the death
 		// sequence plays.
-		Collider[] colliders = GetComponents<Collider>();
-		foreach(Collider C in colliders)
+		foreach(Collider C in GetComponents<Collider>())
 			C.enabled = false;
 		
 		if(Social.localUser.authenticated)
