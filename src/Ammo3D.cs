@@ -64,7 +64,7 @@ public class Ammo3D : MonoBehaviour, IEnemy
 						Destroy (gameObject);
 				} 
 
-		decayTimer -= 10f * (Time.deltaTime * 1.0f);
+		decayTimer -= 10f * Time.deltaTime;
 		
 		yield return null;
 		

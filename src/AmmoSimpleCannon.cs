@@ -45,9 +45,8 @@ public class AmmoSimpleCannon : MonoBehaviour, IEnemy {
 		// The lifetime uses scaled time, so a timeScale of 0 pauses it. The 2 s wait counts toward
 		// the 6 s, leaving about 4 s of movement.
 		float i = 0.0f;
-		float rate = 1.0f;
 		while (i < 6.0f) {
-			i += Time.deltaTime * rate;
+			i += Time.deltaTime;
 			yield return null;
 		}
 		Destroy (gameObject);
@@ -62,12 +61,8 @@ public class AmmoSimpleCannon : MonoBehaviour, IEnemy {
 		// until the lifetime ends.
 		yield return new WaitForSeconds (2.0f);
 
-		float scale = 1.0f;
-		
-		float speedAtScale = scale * speed;
-				
 		while (true) {
-			transform.position = Vector3.MoveTowards (transform.position, endpoint, speedAtScale * Time.deltaTime);
+			transform.position = Vector3.MoveTowards (transform.position, endpoint, speed * Time.deltaTime);
 			yield return 0;
 		}
 	}
@@ -79,8 +74,7 @@ public class AmmoSimpleCannon : MonoBehaviour, IEnemy {
 			if (health != null) {
 				health.Damage (EnemyDmg);
 			
-				Quaternion orientation = Quaternion.identity;
-					Instantiate(DeathType, transform.position, orientation);
+				Instantiate(DeathType, transform.position, Quaternion.identity);
 					Destroy(gameObject);
 			}
 		}

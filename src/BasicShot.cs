@@ -72,7 +72,7 @@ public class BasicShot : MonoBehaviour {
 			Destroy (gameObject, 3);
 		}
 		// The timer drops by 10 per second, so the default 2 runs out after 0.2 s.
-		decayTimer -= 10 * (Time.deltaTime * 1);
+		decayTimer -= 10 * Time.deltaTime;
 	}
 	
 	void OnTriggerEnter(Collider other) {

@@ -52,7 +52,7 @@ public class CamSet : MonoBehaviour {
 
 			background1.GetComponent<SpriteRenderer>().sprite = backg1;
 
-			background2.GetComponent<SpriteRenderer>().color=backg2tint;;
+			background2.GetComponent<SpriteRenderer>().color=backg2tint;
 			background2.GetComponent<SpriteRenderer>().sprite = backg2;
 
 			//offset just because i cant be bothered to adjust the order in layer between all of the levels...
@@ -88,7 +88,7 @@ public class CamSet : MonoBehaviour {
 			
 			// Passing true also finds spawners on inactive children, so disabled spawners under
 			// the camera get switched on too.
-			var spawners =(SpawnerCaveBat[]) Camera.main.GetComponentsInChildren<SpawnerCaveBat>(true);
+			var spawners = Camera.main.GetComponentsInChildren<SpawnerCaveBat>(true);
 			
 			foreach (SpawnerCaveBat spawner in spawners)
 			{

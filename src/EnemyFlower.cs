@@ -79,13 +79,10 @@ public class EnemyFlower : MonoBehaviour, IEnemy {
 	
 	private void FireTheThing () {
 		if (gameObject.activeInHierarchy) {
-			GameObject pref = Ammo;
-			Vector3 pos = Ammospawn.transform.position;
-			Quaternion rot = transform.rotation;
-			Ammo.transform.rotation = rot;
+			Ammo.transform.rotation = transform.rotation;
 			// The Ammo prefab must carry Ammo3D, and each bullet is handed the child points P1 to
 			// P3 found at startup.
-			GameObject g = Instantiate(pref, pos, rot) as GameObject;
+			GameObject g = Instantiate(Ammo, Ammospawn.transform.position, transform.rotation);
 			Ammo3D bullet = g.GetComponent<Ammo3D>();
 			bullet.AmmoEnd3 = EndPoint3;
 			bullet.AmmoEnd = EndPoint1;
@@ -147,9 +144,7 @@ public class EnemyFlower : MonoBehaviour, IEnemy {
 		}
 		// Colliders are switched off so no further hits or player contact register during the
 		// short wait before removal.
-		Collider[] dd = GetComponents<Collider>();
-		
-		foreach (Collider cc in dd) {
+		foreach (Collider cc in GetComponents<Collider>()) {
 			cc.enabled = false;
 		}
 		

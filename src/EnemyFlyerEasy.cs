@@ -82,7 +82,7 @@ public class EnemyFlyerEasy : MonoBehaviour ,  IEnemy {
 	{		
 		yield return new WaitForSeconds( Random.Range(4f, 6f) );
 		
-		chase = true;;
+		chase = true;
 	} 
 	//if it touches the player, the player takes damage
 	void OnTriggerEnter(Collider other) {

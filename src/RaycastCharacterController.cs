@@ -62,7 +62,7 @@ public class RaycastCharacterController : MonoBehaviour
     private Platform myParent;
 
     private Transform myTransform;
-    // Frame Time Calculated in LateUUpdate
+    // Frame Time Calculated in LateUpdate
     protected float frameTime;
     private Vector3 velocity;
     // Other.. Fairly Self-Explanatory
@@ -325,8 +325,7 @@ public class RaycastCharacterController : MonoBehaviour
 
     public void Stun(float stunTime)
     {
-        string objName = this.gameObject.name;
-        if (objName == "Teddy_main")
+        if (this.gameObject.name == "Teddy_main")
         {
             this.GetComponent<AudioSource>().PlayOneShot(stunsound);
         }
@@ -465,7 +464,7 @@ public class RaycastCharacterController : MonoBehaviour
             // passes.
             bool grounded = IsGrounded(groundedLookAhead);
 
-            if (grounded && true)
+            if (grounded)
             {
                 fallingTime = 0;
             }
@@ -2347,12 +2346,11 @@ public class RaycastCharacterController : MonoBehaviour
         }
 
         float t = 0f;
-        float rate = 1f;
 
         while (t < 0.03f)
         {
             this.Velocity = new Vector2(12.0f*direction, 2.0f);
-			t += Time.deltaTime * rate;
+			t += Time.deltaTime;
             yield return null;
         }
     }
