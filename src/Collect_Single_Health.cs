@@ -18,8 +18,8 @@ public class Collect_Single_Health : MonoBehaviour {
 		{
 			// GetComponentsInChildren includes this object's own Transform, so the root is tagged
 			// here as well as below.
-			Transform[] hitTransforms = this.gameObject.GetComponentsInChildren<Transform>();
-			foreach (Transform child in hitTransforms)
+			Transform[] children = this.gameObject.GetComponentsInChildren<Transform>();
+			foreach (Transform child in children)
 			{
 				child.gameObject.tag = "AtomRed";
 			}
@@ -29,8 +29,8 @@ public class Collect_Single_Health : MonoBehaviour {
 		}
 		else
 		{
-			Transform[] hitTransforms = this.gameObject.GetComponentsInChildren<Transform>();
-			foreach (Transform child in hitTransforms)
+			Transform[] children = this.gameObject.GetComponentsInChildren<Transform>();
+			foreach (Transform child in children)
 			{
 				child.gameObject.tag = "AtomBlue";
 			}
